@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace VelteTra.Controls
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoadingControl : Grid
+    {
+        public LoadingControl()
+        {
+            InitializeComponent();
+
+            // BB alpha is 187/255, about 73% opaque.
+            this.BackgroundColor = Color.FromHex("#BB000000");
+
+            // lblText exists only after InitializeComponent runs.
+            this.lblText.TextColor = Color.FromHex("#616161");
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ZalleDor.Models
+{
+    /// <summary>
+    /// A countdown in whole seconds. It raises TimeElapsed with the remaining seconds after each
+    /// tick, including the final 0.
+    /// </summary>
+    public class Timer
+    {
+        private bool _started;
+
+        public int Time { get; private set; }
+
+        public event EventHandler<int> TimeElapsed;
+
+        public Timer(int startTime)
+        {
+            Time = startTime;
+        }
+
+        public async Task StartAsync(CancellationToken token = default(CancellationToken))
+        {
+            // A second call while a countdown is running returns at once. Once Time reaches 0,
+            // later calls start no ticks.
+            if (_started) return;
+            _started = true;
+            while (_started && Time > 00)
+            {
+                // Cancelling throws out of this await and leaves _started true, so later calls
+                // return without counting.
+                await Task.Delay(1000, token).ConfigureAwait(false);
+                if (--Time == 00) _started = false;
+                // ConfigureAwait(false) means handlers may run on a thread-pool thread rather than
+                // the caller's thread.
+                TimeElapsed?.Invoke(this, Time);
+            }
+        }
+    }
+}
