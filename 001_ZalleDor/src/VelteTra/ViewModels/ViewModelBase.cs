@@ -4,6 +4,7 @@ using Prism.Mvvm;
 using Prism.Navigation;
 using Prism.Services;
 using System;
+using System.ComponentModel;
 using System.Threading.Tasks;
 
 namespace VelteTra.ViewModels

@@ -424,7 +424,7 @@ namespace VelteTra.Views
         private static TileView CreateTileView()
         {
             var tileView = new TileView();
-            tileView.SetValue(Layout.PaddingProperty, new Thickness(1));
+            tileView.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(1));
             tileView.SetValue(Grid.ColumnSpacingProperty, 0d);
             tileView.SetValue(Grid.RowSpacingProperty, 0d);
             tileView.SetValue(TileView.MaxColumnsProperty, 2);
@@ -448,16 +448,40 @@ namespace VelteTra.Views
             return scrollView;
         }
 
+        private IndicatorView indicatorView;
+        private CarouselView CarouselView;
+
         /// <summary>
-        /// Looks up the key in the page's resources first, then in the application's. It returns
-        /// null if the key is missing or the value is not a Style.
+        /// Builds one Bangla tile (MainPage.3).
         /// </summary>
-        private Style FindStyle(string key)
+        private class gi
         {
-            if (Resources.TryGetValue(key, out object value)
-                || (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value)))
-                return value as Style;
-            return null;
+            public MainPage root;
+            public object[] parentValues;
+
+            public object LoadDataTemplate() => root.CreateMenuItemTemplate().CreateContent();
+        }
+
+        /// <summary>
+        /// Builds one tile (MainPage.4).
+        /// </summary>
+        private class gj
+        {
+            public MainPage root;
+            public object[] parentValues;
+
+            public object LoadDataTemplate() => root.CreateMenuItemView();
+        }
+
+        /// <summary>
+        /// Builds one carousel image (MainPage.4).
+        /// </summary>
+        private class gk
+        {
+            public MainPage root;
+            public object[] parentValues;
+
+            public object LoadDataTemplate() => root.CreateImageView();
         }
     }
 }

@@ -1,4 +1,4 @@
-using VelteTra.ViewModels.Structural;
+using Prism.Mvvm;
 using Xamarin.Forms;
 
 namespace VelteTra.Views
@@ -8,7 +8,7 @@ namespace VelteTra.Views
         public MainPage()
         {
             InitializeComponent();
-            this.BindingContext = new MainPageViewModel();
+            ViewModelLocator.SetAutowireViewModel(this, true);
         }
 
         private DataTemplate CreateMenuItemTemplate()

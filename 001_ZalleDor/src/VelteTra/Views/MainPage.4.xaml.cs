@@ -71,17 +71,5 @@ namespace VelteTra.Views
             root.Children.Add(image);
             return root;
         }
-
-        private Style FindStyle(string key)
-        {
-            object value;
-            // Page resources win over application resources for the same key. A missing key, or a
-            // value that is not a Style, gives null, which leaves the label with default styling.
-            if (Resources != null && Resources.TryGetValue(key, out value))
-                return value as Style;
-            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value as Style;
-            return null;
-        }
     }
 }

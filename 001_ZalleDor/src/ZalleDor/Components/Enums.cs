@@ -344,4 +344,121 @@ namespace ZalleDor.Components
         ASK = 2
     }
 
+    public enum EnumShowDialog : short
+    {
+        Yes = 1,
+        No = 2
+    }
+
+    /// <summary>
+    /// FontAwesome 5 icons; ToIcon gives each one's glyph for the FontAwesome styles of App.xaml.
+    /// </summary>
+    public enum IconEnum : short
+    {
+        Cubes,
+        Customer,
+        Inbox,
+        List,
+        Notification,
+        Stock,
+        Truck,
+        UserCircle
+    }
+
+    public enum CommissionAndIncentiveTypeEnum : short
+    {
+        Commission = 1,
+        Incentive = 2,
+        LDPCommission = 3
+    }
+
+    public enum DealerTargetTypeEnum : short
+    {
+        Secondary = 1,
+        Tertiary = 2,
+        LDP = 3
+    }
+
+    /// <summary>
+    /// The sale form's gender picker lists these names.
+    /// </summary>
+    public enum GenderTypeEnum : short
+    {
+        Male = 1,
+        Female = 2
+    }
+
+    /// <summary>
+    /// The sale form's CPE picker lists these names, and the dealer's balance is kept per name.
+    /// </summary>
+    public enum CPEEnum : short
+    {
+        HD = 1,
+        SD = 2
+    }
+
+    public enum InvoiceStatusEnum : short
+    {
+        None = 0,
+        Approved = 1
+    }
+
+    public enum InvoiceGeneratedFromTypeEnum : short
+    {
+        None = 0,
+        Challan = 1
+    }
+
+    public enum AvailabilityEnum : short
+    {
+        None = 0,
+        Local = 1
+    }
+
+    public enum ConversionBetweenEnum : short
+    {
+        None = 0
+    }
+
+    public enum ItemTypeEnum : short
+    {
+        None = 0,
+        NonInventory = 1
+    }
+
+    public enum DealerTypeEnum : short { None = 0 }
+
+    public enum InvoiceItemStatusEnum : short { None = 0 }
+
+    public enum CreditCardPaymentTypeEnum : short { None = 0 }
+
+    public enum EnumJobAssignmentStatus : short { None = 0 }
+
+    public enum CustomerReferenceTypeEnum : short { None = 0 }
+
+    public enum ClassificationEnum : short { None = 0 }
+
+    public enum JobTypeEnum : short { None = 0 }
+
+    public enum ChallanTypeEnum : short { None = 0 }
+
+    public enum BPCategoryEnum : short { None = 0 }
+
+    public enum EnumJobPriority : short { None = 0 }
+
+    public enum EnumJobStatus : short { None = 0 }
+
+    public enum EnumCustomerType : short { None = 0 }
+
+    public enum IssueToTypeEnum : short { None = 0 }
+
+    public enum HPStatusEnum : short { None = 0 }
+
+    public enum HPSchemeTypeEnum : short { None = 0 }
+
+    public enum BoxTypeEnum : short { None = 0 }
+
+    public enum CustomerTypeEnum : short { None = 0 }
+
+    public enum EnumConsignmentItemStatus : short { None = 0 }
 }

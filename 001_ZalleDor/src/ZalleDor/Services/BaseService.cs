@@ -54,14 +54,14 @@ namespace ZalleDor.Services
         #endregion
 
         #region Transactions
-        protected async Task<T> Get<T>(string url)
+        protected async Task<T> Get<T>(string function)
         {
             return await ExceptionWrapper(async () =>
             {
                 using (HttpClient client = GetClient())
                 {
 
-                    var response = await client.GetAsync(url);
+                    var response = await client.GetAsync(function);
 
                     if (!response.IsSuccessStatusCode)
                     {
@@ -94,14 +94,14 @@ namespace ZalleDor.Services
                     }
             });
         }
-        protected async Task<CustomResponseMessage> SaveAsync<T>(string url, T item, bool isNew = true)
+        protected async Task<CustomResponseMessage> SaveAsync<T>(string function, T item, bool isNew = true)
         {
             return await ExceptionWrapper(async () =>
             {
                 using (HttpClient client = GetClient())
                 {
                     var content = new StringContent(JsonConvert.SerializeObject(item), Encoding.UTF8, "application/json");
-                    var response = isNew ? await client.PostAsync(url, content) : await client.PutAsync(url, content);
+                    var response = isNew ? await client.PostAsync(function, content) : await client.PutAsync(function, content);
 
 
                     if (!response.IsSuccessStatusCode)

@@ -1,8 +1,5 @@
-using ZalleDor.Common;
-using ZalleDor.Database;
 using ZalleDor.Models;
 using ZalleDor.Services;
-using Essential.Interfaces;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
 using System.Net.Http;

@@ -1,9 +1,6 @@
-using ZalleDor.Common;
-using ZalleDor.Database;
 using ZalleDor.Models;
 using ZalleDor.Services;
 using Xamarin.Forms;
-using Essential.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;

@@ -1,7 +1,5 @@
-using ZalleDor.Database;
 using ZalleDor.Models;
 using ZalleDor.Services;
-using Essential.Interfaces;
 using Newtonsoft.Json;
 using System.Net.Http;
 using System.Threading.Tasks;

@@ -1,11 +1,9 @@
 using ZalleDor.Components;
 using ZalleDor.Models;
 using ZalleDor.Services;
-using PartnerAPP.Components;
 using VelteTra.Components;
 using VelteTra.ViewModels;
 using Prism.Commands;
-using Prism.Events;
 using Prism.Navigation;
 using Prism.Services;
 using System;

@@ -1,7 +1,6 @@
 using ZalleDor.Components;
 using ZalleDor.Models;
 using ZalleDor.Services;
-using PartnerAPP.Components;
 using VelteTra.Components;
 using VelteTra.ViewModels;
 using Prism.Commands;
