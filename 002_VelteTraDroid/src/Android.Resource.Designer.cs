@@ -6,7 +6,6 @@ namespace VelteTra.Droid {
     /// <summary>
     ///  Resource designer
     /// </summary>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.0.93")]
     public partial class Resource {
         
         public partial class Style {

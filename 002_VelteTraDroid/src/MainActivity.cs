@@ -50,7 +50,16 @@ namespace VelteTra.Droid
 
 
 
-            LoadApplication(new App(new DeviceProperty(), builder));
+            LoadApplication(new App(builder));
+        }
+
+        /// <summary>
+        /// Every touch and key counts as activity for the idle session time-out.
+        /// </summary>
+        public override void OnUserInteraction()
+        {
+            base.OnUserInteraction();
+            VelteTra.Components.IdleSessionManager.Instance.OnUserInteraction();
         }
 
         /// <summary>

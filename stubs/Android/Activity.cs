@@ -56,6 +56,14 @@ namespace Android.App
         {
         }
 
+        /// <summary>The device starts the activity as Android does.</summary>
+        internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+
+        /// <summary>Called on every touch and key the user gives the activity.</summary>
+        public virtual void OnUserInteraction()
+        {
+        }
+
         public virtual void OnBackPressed()
         {
         }

@@ -57,8 +57,8 @@ namespace VelteTra.Controls
             {
                 var tile = (View)ItemTemplate.CreateContent();
                 tile.BindingContext = item;
-                var tap = new TapGestureRecognizer { CommandParameter = item };
-                tap.Tapped += (s, e) => ItemTappedCommand?.Execute(((TapGestureRecognizer)s).CommandParameter);
+                var tap = new TapGestureRecognizer();
+                tap.Tapped += (s, e) => ItemTappedCommand?.Execute(item);
                 tile.GestureRecognizers.Add(tap);
                 Children.Add(tile, index % MaxColumns, index / MaxColumns);
                 index++;

@@ -140,11 +140,17 @@ namespace VelteTra.ViewModels
             _targetService = targetService;
             _businessPartnerService = businessPartnerService;
             _dealerService = dealerService;
+            IsDefaultLangugageVisible = true;
+            IsBanglaLangugageVisible = false;
             // The update checker needs the Android application context, which ties this view model
             // to Android.
             _updateChecker = new UpdateChecker(Android.App.Application.Context);
 
         }
+        public bool IsDefaultLangugageVisible { get; set; }
+
+        public bool IsBanglaLangugageVisible { get; set; }
+
         string retailerVersion = "Live_17_12_2023";
         string askVersion = "Only For STB";
         public string RetailerVersion

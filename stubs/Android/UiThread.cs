@@ -1,0 +1,148 @@
+// Stand-in for the Android device's main looper: the one UI thread of the process, with its message
+// queue, timers and the synchronization context that async continuations come back to.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public sealed class UiThread : SynchronizationContext
+    {
+        private readonly BlockingCollection<(Action Work, bool IsTimer)> _queue = new BlockingCollection<(Action, bool)>();
+        private readonly HashSet<Timer> _timers = new HashSet<Timer>();
+        private readonly Thread _thread;
+        private volatile bool _busy;
+        private long _lastWork = DateTime.UtcNow.Ticks;
+        private static int _requestsInFlight;
+
+        private UiThread()
+        {
+            DiagnosticListener.AllListeners.Subscribe(new HttpWatcher());
+            _thread = new Thread(Loop) { IsBackground = true, Name = "main" };
+            _thread.Start();
+        }
+
+        public static UiThread Instance { get; } = new UiThread();
+
+        public bool IsCurrent => Thread.CurrentThread == _thread;
+
+        public override void Post(SendOrPostCallback d, object state) => _queue.Add((() => d(state), false));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (IsCurrent)
+            {
+                d(state);
+                return;
+            }
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(_ =>
+                {
+                    try { d(state); }
+                    catch (Exception e) { error = e; }
+                    finally { done.Set(); }
+                }, null);
+                done.Wait();
+            }
+            if (error != null)
+                throw error;
+        }
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        public void Invoke(Action action) => Send(_ => action(), null);
+
+        /// <summary>Runs the callback on this thread every interval while it returns true.</summary>
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ => _queue.Add((() =>
+            {
+                if (!callback())
+                {
+                    lock (_timers)
+                        _timers.Remove(timer);
+                    timer.Dispose();
+                }
+            }, true)), null, interval, interval);
+            lock (_timers)
+                _timers.Add(timer);
+        }
+
+        /// <summary>
+        /// Returns once the thread has had no work but timer ticks for the quiet time and no HTTP
+        /// request is under way (or after the longest wait).
+        /// </summary>
+        public void WaitIdle(TimeSpan quiet, TimeSpan longest)
+        {
+            var until = DateTime.UtcNow + longest;
+            while (DateTime.UtcNow < until)
+            {
+                bool idle = !_busy && _queue.Count == 0 && Volatile.Read(ref _requestsInFlight) == 0
+                    && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastWork) >= quiet.Ticks;
+                if (idle)
+                    return;
+                Thread.Sleep(20);
+            }
+        }
+
+        private void Loop()
+        {
+            SetSynchronizationContext(this);
+            foreach (var (work, isTimer) in _queue.GetConsumingEnumerable())
+            {
+                if (!isTimer)
+                    _busy = true;
+                try
+                {
+                    work();
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine($"[device] unhandled exception on the UI thread: {e.GetBaseException().Message}");
+                }
+                finally
+                {
+                    if (!isTimer)
+                    {
+                        Interlocked.Exchange(ref _lastWork, DateTime.UtcNow.Ticks);
+                        _busy = false;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Counts the HTTP requests under way, from the HTTP handler's diagnostic events.</summary>
+        private class HttpWatcher : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    listener.Subscribe(this);
+            }
+
+            public void OnNext(KeyValuePair<string, object> value)
+            {
+                if (value.Key == "System.Net.Http.HttpRequestOut.Start")
+                    Interlocked.Increment(ref _requestsInFlight);
+                else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
+                {
+                    Interlocked.Decrement(ref _requestsInFlight);
+                    Instance.Post(_ => { }, null);
+                }
+            }
+
+            public void OnCompleted()
+            {
+            }
+
+            public void OnError(Exception error)
+            {
+            }
+        }
+    }
+}
