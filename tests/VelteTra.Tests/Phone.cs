@@ -31,6 +31,7 @@ namespace VelteTra.Tests
             User.ResetCurrentUser();
             Android.Locations.LocationManager.Device.Enabled = true;
             Device = AndroidDevice.Start(() => new MainActivity(), TextWriter.Null);
+            Device.Run("show");
         }
 
         public State Server { get; }

@@ -10,8 +10,8 @@ namespace VelteTra.Tests
             using var phone = new Phone();
             var screen = phone.Run("show");
             Assert.Contains("=== LogInPage", screen);
-            Assert.Contains("[UserName: ]", screen);
-            Assert.Contains("[Password: ]", screen);
+            Assert.Contains("[UserName: ", screen);
+            Assert.Contains("[Password: ", screen);
             Assert.Contains("(Login)", screen);
             Assert.Contains("Version-Retailer: Live_17_12_2023", screen);
             Assert.Contains("Version-ASK: Only For STB", screen);

@@ -40,9 +40,9 @@ namespace Prism.Navigation
     }
 
     /// <summary>
-    /// The navigation service of one page (null: the application's). Relative names push onto the
-    /// page's NavigationPage, or modally where the page is in none or modal is asked; a leading "/"
-    /// replaces the application's main page.
+    /// The navigation service of one page (null: the application's, which sets the main page).
+    /// Names push onto the page's NavigationPage, or modally where the page is in none or modal is
+    /// asked. Going back pops the page's NavigationPage, else the top modal page.
     /// </summary>
     public class PageNavigationService : INavigationService
     {
@@ -58,7 +58,7 @@ namespace Prism.Navigation
         public static void RegisterPage(string name, Type pageType) => _pages[name] = pageType;
 
         /// <summary>The page the user sees: the top modal page, or the main page, inside its NavigationPage.</summary>
-        public static Page CurrentPage
+        private static Page CurrentPage
         {
             get
             {
@@ -80,20 +80,14 @@ namespace Prism.Navigation
             var root = pages[0];
             var target = pages[pages.Count - 1];
 
-            var current = _page;
-            if (name.StartsWith("/") || _page == null)
-            {
-                current = CurrentPage;
-                while (Application.Current.MainPage?.Navigation.ModalStack.Count > 0)
-                    await Application.Current.MainPage.Navigation.PopModalAsync(false);
+            if (_page == null)
                 Application.Current.MainPage = root;
-            }
             else if (useModalNavigation == true || root is NavigationPage || !(_page.Parent is NavigationPage navigationPage))
                 await Application.Current.MainPage.Navigation.PushModalAsync(root, animated);
             else
                 await navigationPage.PushAsync(root, animated);
 
-            (current?.BindingContext as INavigationAware)?.OnNavigatedFrom(parameters);
+            (_page?.BindingContext as INavigationAware)?.OnNavigatedFrom(parameters);
             (target.BindingContext as INavigationAware)?.OnNavigatedTo(parameters);
         }
 

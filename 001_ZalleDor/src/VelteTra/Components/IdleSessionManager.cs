@@ -7,8 +7,8 @@ using ZalleDor.Models;
 namespace VelteTra.Components
 {
     /// <summary>
-    /// Logs the signed-in user out to the login page once the device has had no user interaction
-    /// for IdleTimeout. The login page hands over its navigation service and starts the tracking.
+    /// Logs the signed-in user out once the device has had no user interaction for IdleTimeout, and
+    /// goes back to the login page, which hands over its navigation service and starts the tracking.
     /// </summary>
     public class IdleSessionManager
     {
@@ -43,7 +43,7 @@ namespace VelteTra.Components
                     if (User.CurrentUser.IsLoggedIn && DateTime.Now - _lastInteraction > IdleTimeout)
                     {
                         User.ResetCurrentUser();
-                        NavigationService.NavigateAsync("/LogInPage");
+                        NavigationService.GoBackAsync();
                     }
                     return true;
                 });
