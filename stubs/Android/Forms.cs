@@ -49,7 +49,7 @@ namespace Xamarin.Forms
 
             public OSAppTheme RequestedTheme => OSAppTheme.Light;
 
-            public void BeginInvokeOnMainThread(Action action) => UiThread.Instance.Post(_ => action(), null);
+            public void BeginInvokeOnMainThread(Action action) => UiThread.Instance.BeginInvoke(action);
 
             public void StartTimer(TimeSpan interval, Func<bool> callback) => UiThread.Instance.StartTimer(interval, callback);
 

@@ -56,6 +56,12 @@ namespace Xamarin.Forms.Platform.Android
 
         public void Invoke(Action action) => Send(_ => action(), null);
 
+        /// <summary>
+        /// Work that Forms hands over from other threads (bindings of values changed there); like a
+        /// timer tick, it does not make the thread busy for the wait below.
+        /// </summary>
+        public void BeginInvoke(Action action) => _queue.Add((action, true));
+
         /// <summary>Runs the callback on this thread every interval while it returns true.</summary>
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
@@ -74,7 +80,7 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Returns once the thread has had no work but timer ticks for the quiet time and no HTTP
+        /// Returns once the thread has had no work but timer ticks and handed-over work for the quiet time and no HTTP
         /// request is under way (or after the longest wait).
         /// </summary>
         public void WaitIdle(TimeSpan quiet, TimeSpan longest)
