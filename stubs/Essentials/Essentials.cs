@@ -38,17 +38,12 @@ namespace Xamarin.Essentials
         High = 4
     }
 
+    /// <summary>The stand-in device answers every request at once with its position.</summary>
     public class GeolocationRequest
     {
         public GeolocationRequest(GeolocationAccuracy accuracy, TimeSpan timeout)
         {
-            DesiredAccuracy = accuracy;
-            Timeout = timeout;
         }
-
-        public GeolocationAccuracy DesiredAccuracy { get; }
-
-        public TimeSpan Timeout { get; }
     }
 
     public class Location
@@ -75,13 +70,11 @@ namespace Xamarin.Essentials
     public class DisplayInfo
     {
         public double Width { get; set; }
-
-        public double Height { get; set; }
     }
 
     public static class DeviceDisplay
     {
         /// <summary>The stand-in device's screen, in pixels.</summary>
-        public static DisplayInfo MainDisplayInfo { get; } = new DisplayInfo { Width = 1080, Height = 2340 };
+        public static DisplayInfo MainDisplayInfo { get; } = new DisplayInfo { Width = 1080 };
     }
 }
