@@ -13,7 +13,7 @@ namespace Xamarin.Forms.Platform.Android
         private readonly BlockingCollection<(Action Work, bool IsTimer)> _queue = new BlockingCollection<(Action, bool)>();
         private readonly HashSet<Timer> _timers = new HashSet<Timer>();
         private readonly Thread _thread;
-        private volatile bool _busy;
+        private int _pending;
         private long _lastWork = DateTime.UtcNow.Ticks;
         private static int _requestsInFlight;
 
@@ -28,7 +28,11 @@ namespace Xamarin.Forms.Platform.Android
 
         public bool IsCurrent => Thread.CurrentThread == _thread;
 
-        public override void Post(SendOrPostCallback d, object state) => _queue.Add((() => d(state), false));
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            Interlocked.Increment(ref _pending);
+            _queue.Add((() => d(state), false));
+        }
 
         public override void Send(SendOrPostCallback d, object state)
         {
@@ -88,7 +92,7 @@ namespace Xamarin.Forms.Platform.Android
             var until = DateTime.UtcNow + longest;
             while (DateTime.UtcNow < until)
             {
-                bool idle = !_busy && _queue.Count == 0 && Volatile.Read(ref _requestsInFlight) == 0
+                bool idle = Volatile.Read(ref _pending) == 0 && Volatile.Read(ref _requestsInFlight) == 0
                     && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastWork) >= quiet.Ticks;
                 if (idle)
                     return;
@@ -101,8 +105,6 @@ namespace Xamarin.Forms.Platform.Android
             SetSynchronizationContext(this);
             foreach (var (work, isTimer) in _queue.GetConsumingEnumerable())
             {
-                if (!isTimer)
-                    _busy = true;
                 try
                 {
                     work();
@@ -116,7 +118,7 @@ namespace Xamarin.Forms.Platform.Android
                     if (!isTimer)
                     {
                         Interlocked.Exchange(ref _lastWork, DateTime.UtcNow.Ticks);
-                        _busy = false;
+                        Interlocked.Decrement(ref _pending);
                     }
                 }
             }
@@ -137,8 +139,8 @@ namespace Xamarin.Forms.Platform.Android
                     Interlocked.Increment(ref _requestsInFlight);
                 else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
                 {
+                    Interlocked.Exchange(ref Instance._lastWork, DateTime.UtcNow.Ticks);
                     Interlocked.Decrement(ref _requestsInFlight);
-                    Instance.Post(_ => { }, null);
                 }
             }
 
