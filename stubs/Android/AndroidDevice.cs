@@ -114,16 +114,26 @@ namespace Xamarin.Forms
             });
         }
 
-        /// <summary>Waits for the UI thread to settle, showing each page that comes to the top.</summary>
+        /// <summary>
+        /// Waits for the UI thread to settle, showing each page that comes to the top, and while the
+        /// shown page's activity indicator runs with no alert open.
+        /// </summary>
         private void Settle()
         {
-            for (int i = 0; i < 20; i++)
+            var until = DateTime.UtcNow + Longest;
+            while (DateTime.UtcNow < until)
             {
                 UiThread.Instance.WaitIdle(Quiet, Longest);
-                bool changed = false;
-                UiThread.Instance.Invoke(() => changed = UpdateShown());
-                if (!changed)
+                bool changed = false, busy = false;
+                UiThread.Instance.Invoke(() =>
+                {
+                    changed = UpdateShown();
+                    busy = _alerts.Count == 0 && _shown != null && Descendants(_shown).OfType<ActivityIndicator>().Any(a => a.IsRunning);
+                });
+                if (!changed && !busy)
                     return;
+                if (busy)
+                    System.Threading.Thread.Sleep(50);
             }
         }
 

@@ -15,7 +15,7 @@ namespace Xamarin.Forms.Platform.Android
         private readonly Thread _thread;
         private int _pending;
         private long _lastWork = DateTime.UtcNow.Ticks;
-        private static int _requestsInFlight;
+        private static readonly ConcurrentDictionary<object, bool> _requestsInFlight = new ConcurrentDictionary<object, bool>();
 
         private UiThread()
         {
@@ -92,7 +92,7 @@ namespace Xamarin.Forms.Platform.Android
             var until = DateTime.UtcNow + longest;
             while (DateTime.UtcNow < until)
             {
-                bool idle = Volatile.Read(ref _pending) == 0 && Volatile.Read(ref _requestsInFlight) == 0
+                bool idle = Volatile.Read(ref _pending) == 0 && _requestsInFlight.IsEmpty
                     && DateTime.UtcNow.Ticks - Interlocked.Read(ref _lastWork) >= quiet.Ticks;
                 if (idle)
                     return;
@@ -135,12 +135,15 @@ namespace Xamarin.Forms.Platform.Android
 
             public void OnNext(KeyValuePair<string, object> value)
             {
+                var request = value.Value?.GetType().GetProperty("Request")?.GetValue(value.Value);
+                if (request == null)
+                    return;
                 if (value.Key == "System.Net.Http.HttpRequestOut.Start")
-                    Interlocked.Increment(ref _requestsInFlight);
+                    _requestsInFlight[request] = true;
                 else if (value.Key == "System.Net.Http.HttpRequestOut.Stop")
                 {
                     Interlocked.Exchange(ref Instance._lastWork, DateTime.UtcNow.Ticks);
-                    Interlocked.Decrement(ref _requestsInFlight);
+                    _requestsInFlight.TryRemove(request, out _);
                 }
             }
 
