@@ -47,8 +47,6 @@ namespace Android.App
     {
         public Window Window { get; } = new Window();
 
-        public bool IsFinishing { get; private set; }
-
         /// <summary>Raised when the activity finishes; the stand-in device then ends.</summary>
         public event EventHandler Finished;
 
@@ -78,7 +76,6 @@ namespace Android.App
 
         public void Finish()
         {
-            IsFinishing = true;
             Finished?.Invoke(this, EventArgs.Empty);
         }
     }
