@@ -1,7 +1,9 @@
 // Stand-in for Xamarin.Essentials (its build for this platform throws on every device call): secure
-// storage kept for the run, the device's location and display, on the stand-in device.
+// storage kept in a file from run to run, the device's location and display, on the stand-in device.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Locations;
@@ -15,22 +17,37 @@ namespace Xamarin.Essentials
         }
     }
 
+    /// <summary>
+    /// Kept, as on a phone, from one run of the app to the next: one file of the device's own data
+    /// beside the running program, read on each GetAsync and written on each SetAsync.
+    /// </summary>
     public static class SecureStorage
     {
-        private static readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+        private static readonly object _lock = new object();
+
+        public static string FilePath { get; } = Path.Combine(AppContext.BaseDirectory, "SecureStorage.json");
 
         public static Task<string> GetAsync(string key)
         {
-            lock (_values)
-                return Task.FromResult(_values.TryGetValue(key, out var value) ? value : null);
+            lock (_lock)
+                return Task.FromResult(Read().TryGetValue(key, out var value) ? value : null);
         }
 
         public static Task SetAsync(string key, string value)
         {
-            lock (_values)
-                _values[key] = value;
+            lock (_lock)
+            {
+                var values = Read();
+                values[key] = value;
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            }
             return Task.CompletedTask;
         }
+
+        private static Dictionary<string, string> Read() =>
+            File.Exists(FilePath)
+                ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath))
+                : new Dictionary<string, string>();
     }
 
     public enum GeolocationAccuracy

@@ -43,14 +43,15 @@ namespace VelteTra.Tests
         }
 
         [Fact]
-        public void TheStoredUserNameAndPasswordAreFilledInOnTheNextLoginPage()
+        public void TheStoredUserNameAndPasswordAreFilledInAtTheNextStart()
         {
-            using var phone = new Phone();
-            phone.LogIn();
-            phone.Run("tap Logout");
-            var screen = phone.Run("ok");
+            using (var phone = new Phone())
+                phone.LogIn();
+            using var again = new Phone(keepStorage: true);
+            var screen = again.Run("show");
             Assert.Contains("[UserName: dealer1]", screen);
             Assert.Contains("[Password: *******]", screen);
+            Assert.Contains("=== MainPage", again.Run("tap Login"));
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Net.Http;
 using Backend;
 using Microsoft.AspNetCore.Builder;
 using VelteTra.Droid;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 using ZalleDor.Models;
@@ -22,8 +23,11 @@ namespace VelteTra.Tests
     {
         private readonly WebApplication _server;
 
-        public Phone()
+        /// <param name="keepStorage">False: the device starts with an empty secure storage.</param>
+        public Phone(bool keepStorage = false)
         {
+            if (!keepStorage)
+                File.Delete(SecureStorage.FilePath);
             _server = BackendServer.Create("http://127.0.0.1:0", out var state);
             _server.StartAsync().GetAwaiter().GetResult();
             Server = state;
