@@ -11,12 +11,13 @@ namespace VelteTra.Tests
         public void GoodCredentialsOpenTheMainPageStoreThemAndSendTheDayStartLocation()
         {
             using var phone = new Phone();
-            var screen = phone.LogIn();
+            phone.Server.Users[0].Password = "pass 1#?";
+            var screen = phone.LogIn("dealer1", "pass 1#?");
 
             Assert.Contains("=== MainPage", screen);
             Assert.Equal(2001, User.CurrentUser.EmployeeID);
             Assert.Equal("dealer1", SecureStorage.GetAsync("StoreUserName").Result);
-            Assert.Equal("pass123", SecureStorage.GetAsync("StorePassword").Result);
+            Assert.Equal("pass 1#?", SecureStorage.GetAsync("StorePassword").Result);
             var dayStart = Assert.Single(phone.Server.DayStarts);
             Assert.Equal((2001L, 23.8103m, 90.4125m), dayStart);
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using Backend;
 using Xunit;
 
@@ -27,6 +29,11 @@ namespace VelteTra.Tests
 
             phone.Run("ok");
             Assert.Contains("badge: 1", phone.Run("back"));
+
+            // A read report that can't reach the server is shown.
+            phone.Run("tap 2");
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+            Assert.Contains("[alert] Error: Connection refused", phone.Run("tap 2"));
         }
 
         [Fact]
@@ -56,6 +63,15 @@ namespace VelteTra.Tests
             screen = phone.Run("type 4 SD");
             Assert.Contains("row: stb-sd-2001", screen);
             Assert.DoesNotContain("row: STB-HD", screen);
+
+            // Out of the server's reach the page's own load reports the failure beside its view
+            // model's, and a search before any load filters nothing.
+            phone.Run("back");
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+            phone.Run("tap Stock");
+            Assert.Contains("[alert] Error: Connection refused", phone.Run("ok"));
+            phone.Run("ok");
+            Assert.StartsWith("=== Stock", phone.Run("type 4 SD"));
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using Xunit;
 
 namespace VelteTra.Tests
@@ -180,6 +182,12 @@ namespace VelteTra.Tests
             Assert.Contains("(STB Serial: stb-sd-2001)", form);
             Assert.Contains("(District: Chattogram)", form);
             Assert.Contains("(Thana: Kotwali)", form);
+
+            // Out of the server's reach the serials page's own load reports the failure beside its
+            // view model's.
+            HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:9");
+            phone.Run("tap 11");
+            Assert.Contains("[alert] Error: Connection refused", phone.Run("ok"));
         }
     }
 }

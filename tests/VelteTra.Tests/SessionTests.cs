@@ -19,11 +19,11 @@ namespace VelteTra.Tests
             Assert.Contains("[alert] Info: Please fill up all the fields", phone.Run("tap Submit"));
             phone.Run("ok");
             phone.Run("type 1 pass123");
-            phone.Run("type 2 newpass1");
+            phone.Run("type 2 new#pass?1");
             Assert.Contains("[alert] Info: Password dont match", phone.Run("type 3 newpass2") + phone.Run("tap Submit"));
             phone.Run("ok");
             phone.Run("type 1 wrong");
-            phone.Run("type 3 newpass1");
+            phone.Run("type 3 new#pass?1");
             Assert.Contains("[alert] Error: Password Is Not Changed", phone.Run("tap Submit"));
             phone.Run("ok");
 
@@ -31,8 +31,8 @@ namespace VelteTra.Tests
             Assert.Contains("[alert] Info: Please Log-in with Your New Password", phone.Run("tap Submit"));
             Assert.Contains("=== LogInPage", phone.Run("ok"));
             Assert.False(User.CurrentUser.IsLoggedIn);
-            Assert.Equal("newpass1", phone.Server.Users[0].Password);
-            Assert.Contains("=== MainPage", phone.LogIn("dealer1", "newpass1"));
+            Assert.Equal("new#pass?1", phone.Server.Users[0].Password);
+            Assert.Contains("=== MainPage", phone.LogIn("dealer1", "new#pass?1"));
         }
 
         [Fact]

@@ -36,37 +36,41 @@ namespace VelteTra.Controls
         private void GenerateHeaderTemplate()
         {
             this.Header = this.ItemsSource; 
-            var grid = new Grid()
+            // Each header gets its own views, as a view can have one parent only.
+            HeaderTemplate = new DataTemplate(() =>
             {
-                RowDefinitions =
+                var grid = new Grid()
                 {
-                    new RowDefinition { Height = GridLength.Auto },
-                    new RowDefinition { Height = 1 }
-                },
-                BackgroundColor = Color.FromHex("#E0E0E0")
-            };
+                    RowDefinitions =
+                    {
+                        new RowDefinition { Height = GridLength.Auto },
+                        new RowDefinition { Height = 1 }
+                    },
+                    BackgroundColor = Color.FromHex("#E0E0E0")
+                };
 
-            var countText = new Label();
-            countText.SetBinding(Label.TextProperty, "Count", BindingMode.OneWay, null, "Count ({0})");
+                var countText = new Label();
+                countText.SetBinding(Label.TextProperty, "Count", BindingMode.OneWay, null, "Count ({0})");
 
-            var innerGrid = new Grid
-            {
-                Padding = new Thickness(5),
-                Children =
+                var innerGrid = new Grid
                 {
-                    countText
-                }
-            };
+                    Padding = new Thickness(5),
+                    Children =
+                    {
+                        countText
+                    }
+                };
 
-            var lineGrid = new Grid
-            {
-                BackgroundColor = Color.FromHex("#BDBDBD")
-            };
+                var lineGrid = new Grid
+                {
+                    BackgroundColor = Color.FromHex("#BDBDBD")
+                };
 
-            grid.Children.Add(innerGrid, 0, 0);
-            grid.Children.Add(lineGrid, 0, 1);
+                grid.Children.Add(innerGrid, 0, 0);
+                grid.Children.Add(lineGrid, 0, 1);
 
-            HeaderTemplate = new DataTemplate(() => grid);
+                return grid;
+            });
         }
 
         protected override void SetupContent(Cell content, int index)

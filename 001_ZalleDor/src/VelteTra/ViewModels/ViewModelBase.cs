@@ -55,8 +55,8 @@ namespace VelteTra.ViewModels
         }
 
         /// <summary>
-        /// This is the inverse of the busy flag. It has no backing field and is refreshed only
-        /// through OnIsBusyChanged.
+        /// This is the inverse of the busy flag. It has no backing field and is refreshed through
+        /// OnIsBusyChanged, SetStatus and ResetStatus.
         /// </summary>
         public bool IsEnabled => !_isBusy;
 
@@ -67,20 +67,20 @@ namespace VelteTra.ViewModels
         }
 
         /// <summary>
-        /// Writes the fields directly and raises both notifications together. Unlike the IsBusy
-        /// setter, this path does not run OnIsBusyChanged.
+        /// Writes the fields directly and raises the notifications together, IsEnabled with them.
+        /// Unlike the IsBusy setter, this path does not run OnIsBusyChanged.
         /// </summary>
         public void SetStatus(string status)
         {
             _isBusy = true;
             busyStatus = status;
-            this.RaisePropertiesChanged("IsBusy", "BusyStatus");
+            this.RaisePropertiesChanged("IsBusy", "BusyStatus", "IsEnabled");
         }
         public void ResetStatus()
         {
             _isBusy = false;
             busyStatus = string.Empty;
-            this.RaisePropertiesChanged("IsBusy", "BusyStatus");
+            this.RaisePropertiesChanged("IsBusy", "BusyStatus", "IsEnabled");
         }
         #region RaisePropertiesChanged
 
@@ -344,7 +344,7 @@ namespace VelteTra.ViewModels
             }
             catch (Exception)
             {
-                _pageDialogService.DisplayAlertAsync("Error", "Something went wrong. Contact to system administrator.", "Ok");
+                await _pageDialogService.DisplayAlertAsync("Error", "Something went wrong. Contact to system administrator.", "Ok");
                 // Leaves the page that failed to initialise. A failure while going back is handled
                 // inside NavigateBack's InvokeAsync.
                 await NavigateBack();

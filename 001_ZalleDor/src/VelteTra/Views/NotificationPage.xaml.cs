@@ -28,7 +28,7 @@ namespace VelteTra.Views
         /// Shows the chosen notification's full text, whitens its card and reports the read to the
         /// back end.
         /// </summary>
-        private void Item_Selected(object sender, SelectedItemChangedEventArgs e)
+        private async void Item_Selected(object sender, SelectedItemChangedEventArgs e)
         {
             PushNotification note = e.SelectedItem as PushNotification;
             Application.Current.MainPage.DisplayAlert("Notification", note.NotificationDes??"", "ok");
@@ -51,8 +51,16 @@ namespace VelteTra.Views
                 int index = _notificationPageViewModel.Notifications.IndexOf(getNote);
                 _notificationPageViewModel.Notifications.Remove(getNote);
                 _notificationPageViewModel.Notifications.Insert(index, noteReplace);
-                // The read status is sent only when the note is still in the list.
-                _businessPartnerService.ChangePushNotificationReadStatus(User.CurrentUser.DistributorID, noteReplace.NotificationId);
+                // The read status is sent only when the note is still in the list; a failure is
+                // shown, not thrown out of this handler.
+                try
+                {
+                    await _businessPartnerService.ChangePushNotificationReadStatus(User.CurrentUser.DistributorID, noteReplace.NotificationId);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Error", ex.GetBaseException().Message, "Ok");
+                }
             }            
         }
     }

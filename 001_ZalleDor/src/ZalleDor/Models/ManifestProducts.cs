@@ -26,17 +26,17 @@ namespace ZalleDor.Models
             get
             {
                 var serialLength = 0;
-                // A null QRCodeFormat throws here. A format of 0 or 1 characters yields 0.
-                if (QRCodeFormat.Length > 1)
+                // A null QRCodeFormat, or one of 0 or 1 characters, yields 0.
+                if (QRCodeFormat?.Length > 1)
                 {
                     var formats = QRCodeFormat.Split(new[] { ',' });
                     try
                     {
-                        // A position of 0 or past the end falls to the catch and yields 0.
-                        // Non-numeric entries throw a FormatException, which is not caught.
+                        // A position of 0 or past the end, or an empty or non-numeric entry, falls
+                        // to the catch and yields 0.
                         serialLength = Convert.ToInt32(formats[Convert.ToInt32(formats[formats.Length - 1]) - 1]);
                     }
-                    catch (IndexOutOfRangeException)
+                    catch (Exception ex) when (ex is IndexOutOfRangeException || ex is FormatException || ex is OverflowException)
                     {
                         serialLength = 0;
                     }

@@ -29,9 +29,17 @@ namespace ZalleDor.Models
             _started = true;
             while (_started && Time > 00)
             {
-                // Cancelling throws out of this await and leaves _started true, so later calls
-                // return without counting.
-                await Task.Delay(1000, token).ConfigureAwait(false);
+                // Cancelling throws out of this await and clears _started, so a later call counts
+                // again.
+                try
+                {
+                    await Task.Delay(1000, token).ConfigureAwait(false);
+                }
+                catch (OperationCanceledException)
+                {
+                    _started = false;
+                    throw;
+                }
                 if (--Time == 00) _started = false;
                 // ConfigureAwait(false) means handlers may run on a thread-pool thread rather than
                 // the caller's thread.

@@ -145,7 +145,7 @@ namespace ZalleDor.Services
                     CustomResponseMessage crmRes = new CustomResponseMessage
                     {
                         Caption = "Success",
-                        Message = string.IsNullOrWhiteSpace(result) ? "Operation completed successfully" : "Internet Connectivity Problem. Please try again."
+                        Message = string.IsNullOrWhiteSpace(result) ? "Operation completed successfully" : result
                     };
                     return await Task.FromResult(crmRes);
                 }

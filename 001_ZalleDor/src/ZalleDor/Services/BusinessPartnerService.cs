@@ -17,7 +17,7 @@ namespace ZalleDor.Services
 
         public async Task<ObservableCollection<BusinessPartner>> GetDealer(long? distributorId, long? routeId, string dealerName, int year, int month, int day)
         {
-            return await Get<ObservableCollection<BusinessPartner>>(string.Format("GetDealer/{0}/{1}/{2}/{3}/{4}/{5}",distributorId,routeId,dealerName,year,month,day));
+            return await Get<ObservableCollection<BusinessPartner>>(string.Format("GetDealer/{0}/{1}/{2}/{3}/{4}/{5}",distributorId,routeId,Uri.EscapeDataString(dealerName ?? string.Empty),year,month,day));
         }
 
         public async Task<ObservableCollection<PushNotification>> GetNotificationForMobile(long dealerId)
@@ -25,7 +25,7 @@ namespace ZalleDor.Services
             return await Get<ObservableCollection<PushNotification>>(string.Format("GetNotificationForMobile/{0}", dealerId));
         }
 
-        public async void ChangePushNotificationReadStatus(long dealerId, long notificationId)
+        public async Task ChangePushNotificationReadStatus(long dealerId, long notificationId)
         {
             await SaveAsync(string.Format("ChangePushNotificationReadStatus/{0}/{1}", dealerId, notificationId), 0);
         }

@@ -12,10 +12,7 @@ namespace ZalleDor.Services
         /// </summary>
         Task<ObservableCollection<ZalleDor.Models.BusinessPartner>> GetDealer(long? distributorId, long? routeId, string dealerName, int year, int month, int day);
         Task<ObservableCollection<PushNotification>> GetNotificationForMobile(long dealerId);
-        /// <summary>
-        /// Returns void, so the caller cannot await or observe when the status change finishes.
-        /// </summary>
-        void ChangePushNotificationReadStatus(long dealerId, long notificationId);
+        Task ChangePushNotificationReadStatus(long dealerId, long notificationId);
         Task<long> GetUnreadNumberOfNotification(long dealerId);
     }
 }

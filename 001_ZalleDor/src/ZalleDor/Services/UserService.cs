@@ -1,4 +1,5 @@
 using ZalleDor.Models;
+using System;
 using System.Threading.Tasks;
 using VelteTra;
 using VelteTra.Models;
@@ -14,13 +15,13 @@ namespace ZalleDor.Services
 
         public async Task<bool> Login(string UserName, string Password)
         {
-            var user = await Get<User>("Login/" + UserName + "/" + Password);
+            var user = await Get<User>("Login/" + Uri.EscapeDataString(UserName ?? string.Empty) + "/" + Uri.EscapeDataString(Password ?? string.Empty));
             User.SetCurrentUser(user);
             return await Task.FromResult(user != null);
         }
         public async Task<bool> ResetUserPassword(string password, string lastPasswords, long id)
         {
-            return await Get<bool>(string.Format("reset-user-password/{0}/{1}/{2}", password, lastPasswords, id));
+            return await Get<bool>(string.Format("reset-user-password/{0}/{1}/{2}", Uri.EscapeDataString(password), Uri.EscapeDataString(lastPasswords), id));
         }
 
         public async Task<long> LogOutUser(long id)
@@ -50,7 +51,7 @@ namespace ZalleDor.Services
 
         public async Task<bool> GetChangePasswordStatus(string userName)
         {
-            return await Get<bool>(string.Format("GetChangePasswordStatus/{0}", userName));
+            return await Get<bool>(string.Format("GetChangePasswordStatus/{0}", Uri.EscapeDataString(userName)));
         }
     }
 }

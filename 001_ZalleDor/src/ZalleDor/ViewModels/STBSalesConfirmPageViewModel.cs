@@ -544,6 +544,8 @@ namespace ZalleDor.ViewModels
             {
                 SetProperty(ref _couponCode, value);
                 RaisePropertyChanged("CouponCode");
+                // An id found for an earlier code is stale; Save verifies the new code again.
+                CouponPKID = 0;
                 CouponCodeColor = "#EC6464";
                 RaisePropertyChanged("CouponCodeColor");
             }
@@ -970,12 +972,14 @@ namespace ZalleDor.ViewModels
 
         private async Task ContactNoValidation()
         {
-            
+            // A resend stops the countdowns of the code before it.
+            _codeTimersCancel?.Cancel();
+            var cancel = _codeTimersCancel = new CancellationTokenSource();
 
             ZalleDor.Models.Timer newtimer = new ZalleDor.Models.Timer(300);
             {
                 newtimer.TimeElapsed += (s, t) => { this.ValueOfTimer = t; };
-                newtimer.StartAsync();
+                newtimer.StartAsync(cancel.Token);
             }
 
             int countSeconds = 300;
@@ -983,6 +987,8 @@ namespace ZalleDor.ViewModels
             
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
+                if (cancel.IsCancellationRequested)
+                    return false;
                 countSeconds--;
                 if (countSeconds > 0 && OTPButtonEnable == false)
                 {
@@ -1028,13 +1034,14 @@ namespace ZalleDor.ViewModels
             {
                 byte[] bytes = new byte[4];
                 rng.GetBytes(bytes);
-                int myRandomNo = 1000 + (int)(BitConverter.ToUInt32(bytes, 0) % 8999);
+                int myRandomNo = 1000 + (int)(BitConverter.ToUInt32(bytes, 0) % 9000);
                 return myRandomNo;
             }
 
         }
 
          int _valueOfTimer = 0;
+        CancellationTokenSource _codeTimersCancel;
         public string ValueOfTimerText
         {
             get

@@ -28,9 +28,17 @@ namespace ZalleDor.Views
 
         public async void getData()
         {
-            var storeId = await _empService.GetDealerStoreIdByEmployeeId(User.CurrentUser.EmployeeID);
-            SerialItem = await _stockTranService.GetSkuBatchStockSerialsByStoreId(storeId, StockTypeEnum.Sound);
-            lstMultiple.ItemsSource = SerialItem;
+            // A failed load is shown, not thrown out of this async void method.
+            try
+            {
+                var storeId = await _empService.GetDealerStoreIdByEmployeeId(User.CurrentUser.EmployeeID);
+                SerialItem = await _stockTranService.GetSkuBatchStockSerialsByStoreId(storeId, StockTypeEnum.Sound);
+                lstMultiple.ItemsSource = SerialItem;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.GetBaseException().Message, "Ok");
+            }
         }
 
         private void Searchbar_Textchange(object sender, TextChangedEventArgs e)
