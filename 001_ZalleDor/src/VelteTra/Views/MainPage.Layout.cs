@@ -59,7 +59,7 @@ namespace VelteTra.Views
             var banglaTiles = CreateTileView();
             var banglaScrollView = CreateTileScrollView("IsBanglaLangugageVisible", banglaTiles);
             var banglaTemplate = new DataTemplate();
-            var banglaLoader = new gi { root = this };
+            var banglaLoader = new BanglaTileTemplateLoader { root = this };
             banglaLoader.parentValues = new object[] { banglaTemplate, banglaTiles, banglaScrollView, mainGrid, absoluteLayout, this };
             ((IDataTemplate)banglaTemplate).LoadTemplate = banglaLoader.LoadDataTemplate;
             banglaTiles.SetValue(TileView.ItemTemplateProperty, banglaTemplate);
@@ -68,7 +68,7 @@ namespace VelteTra.Views
             var defaultTiles = CreateTileView();
             var defaultScrollView = CreateTileScrollView("IsDefaultLangugageVisible", defaultTiles);
             var defaultTemplate = new DataTemplate();
-            var defaultLoader = new gj { root = this };
+            var defaultLoader = new TileTemplateLoader { root = this };
             defaultLoader.parentValues = new object[] { defaultTemplate, defaultTiles, defaultScrollView, mainGrid, absoluteLayout, this };
             ((IDataTemplate)defaultTemplate).LoadTemplate = defaultLoader.LoadDataTemplate;
             defaultTiles.SetValue(TileView.ItemTemplateProperty, defaultTemplate);
@@ -94,7 +94,7 @@ namespace VelteTra.Views
             CarouselView = new CarouselView { HeightRequest = 180 };
             CarouselView.IndicatorView = indicatorView;
             var carouselTemplate = new DataTemplate();
-            var carouselLoader = new gk { root = this };
+            var carouselLoader = new CarouselImageTemplateLoader { root = this };
             carouselLoader.parentValues = new object[] { carouselTemplate, CarouselView, carouselContainer, mainGrid, absoluteLayout, this };
             ((IDataTemplate)carouselTemplate).LoadTemplate = carouselLoader.LoadDataTemplate;
             CarouselView.ItemTemplate = carouselTemplate;
@@ -452,9 +452,9 @@ namespace VelteTra.Views
         private CarouselView CarouselView;
 
         /// <summary>
-        /// Builds one Bangla tile (MainPage.3).
+        /// Builds one Bangla tile (MainPage.BanglaTileTemplate.cs).
         /// </summary>
-        private class gi
+        private class BanglaTileTemplateLoader
         {
             public MainPage root;
             public object[] parentValues;
@@ -463,9 +463,9 @@ namespace VelteTra.Views
         }
 
         /// <summary>
-        /// Builds one tile (MainPage.4).
+        /// Builds one tile (MainPage.ItemViews.cs).
         /// </summary>
-        private class gj
+        private class TileTemplateLoader
         {
             public MainPage root;
             public object[] parentValues;
@@ -474,9 +474,9 @@ namespace VelteTra.Views
         }
 
         /// <summary>
-        /// Builds one carousel image (MainPage.4).
+        /// Builds one carousel image (MainPage.ItemViews.cs).
         /// </summary>
-        private class gk
+        private class CarouselImageTemplateLoader
         {
             public MainPage root;
             public object[] parentValues;
