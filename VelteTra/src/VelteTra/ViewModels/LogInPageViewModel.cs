@@ -13,7 +13,6 @@ using Prism.Services;
 using Prism.Unity;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using System.Globalization;
 
 
 namespace VelteTra.ViewModels
@@ -55,8 +54,6 @@ namespace VelteTra.ViewModels
 
         protected override async Task Initialize(NavigationParameters parameters)
         {
-            var culture = new CultureInfo("en-US");
-
             // When the user arrives here by going back, as after logging out, they are offered the
             // choice to close the app through the platform close service.
             if (parameters.GetNavigationMode() == NavigationMode.Back)
@@ -200,8 +197,7 @@ namespace VelteTra.ViewModels
                             {
                                 // LocationData can return null, and then no start location is
                                 // saved.
-                                dayStart.EmployeeID =
-                                    (long)User.CurrentUser.EmployeeID;
+                                dayStart.EmployeeID = User.CurrentUser.EmployeeID;
                                 _userService.SaveLongitudeAndLatitude(dayStart);
                             }
                         }

@@ -226,7 +226,7 @@ namespace VelteTra.ViewModels
                         intent.AddFlags(Android.Content.ActivityFlags.NewTask);
                         Android.App.Application.Context.StartActivity(intent);
                     }
-                    catch (Android.Content.ActivityNotFoundException anfe)
+                    catch (Android.Content.ActivityNotFoundException)
                     {
                         var url = "https://play.google.com/store/apps/details?id=" + appPackageName;
                         Android.Content.Intent intent = new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(url));

@@ -371,7 +371,7 @@ namespace VelteTra.ViewModels
                 await _pageDialogService.DisplayAlertAsync(ex.Caption, ex.Message, "Ok");
 
             if (errorCallback != null)
-                errorCallback.Invoke(ex.GetBaseException());
+                errorCallback.Invoke(baseException);
 
         }
         private async Task HandleAggregateException(AggregateException ae, Action<Exception> errorCallback, EnumShowDialog showDialog)

@@ -42,7 +42,7 @@ namespace VelteTra.Views
             noteReplace.ModifiedBy = note.ModifiedBy;
             noteReplace.ModifiedDate = note.ModifiedDate;
             noteReplace.isRead = note.isRead;
-            noteReplace.ListColor = (System.Drawing.Color)Color.White;
+            noteReplace.ListColor = Color.White;
             // A white copy replaces the original at the same index, rather than ListColor being
             // changed on it, so the list redraws that card in place.
             PushNotification getNote = _notificationPageViewModel.Notifications.FirstOrDefault(n => n.NotificationId == note.NotificationId);

@@ -66,7 +66,6 @@ namespace ZalleDor.ViewModels
         #region Methods
         protected override async Task Initialize(NavigationParameters parameters)
         {
-            var para = parameters.GetNavigationMode();
         }
         private async Task Login()
         {

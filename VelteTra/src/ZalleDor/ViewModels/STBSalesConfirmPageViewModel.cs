@@ -1283,9 +1283,9 @@ namespace ZalleDor.ViewModels
                     de.gender = SelectedGender.ToUpper();
 
                     Models.Billing.DateOfBirth db = new Billing.DateOfBirth();
-                    db.day = (int)DateOfBirth.Value.Day;
-                    db.month = (int)DateOfBirth.Value.Month;
-                    db.year = (int)DateOfBirth.Value.Year;
+                    db.day = DateOfBirth.Value.Day;
+                    db.month = DateOfBirth.Value.Month;
+                    db.year = DateOfBirth.Value.Year;
 
                     de.date_of_birth = db;
 

@@ -27,29 +27,26 @@ namespace VelteTra.Views.Promotion
         {
             var promotionBannerImage = await this._employeeService.GetPromotionBannerImage();
 
-            List<Stream> streams = new List<Stream>();
-            List<ImageSource> imageURL = new List<ImageSource>();
+            List<ImageSource> imageSources = new List<ImageSource>();
             foreach (Byte[] i in promotionBannerImage)
             {
                 // The factory opens a fresh MemoryStream over the same bytes each time the image
                 // is loaded, so recycled list cells can reload it.
-                ImageSource temp2 = ImageSource.FromStream(() => new MemoryStream(i));
-
-                imageURL.Add(temp2);
+                imageSources.Add(ImageSource.FromStream(() => new MemoryStream(i)));
             }
 
-            var stockLogos = new List<CarouselImage>();
-            foreach(var img in imageURL)
+            var bannerImages = new List<CarouselImage>();
+            foreach(var img in imageSources)
             {
                 // The item template binds only ImageUrl, so Title is never shown.
-                stockLogos.Add(new CarouselImage
+                bannerImages.Add(new CarouselImage
                 {
                     Title = "Image 1",
                     ImageUrl = img
                 });
             }
 
-            ((ListView)CarouselView).ItemsSource = stockLogos;
+            PromotionListView.ItemsSource = bannerImages;
         }
     }
 }
