@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VelteTra.Tests
 {
-    /// <summary>The new STB customer sale (job 9) and its pickers (job 10).</summary>
+    /// <summary>The new STB customer sale and its pickers.</summary>
     public class SaleTests
     {
         /// <summary>Logs in, opens the form, sends the code to the number and types it back.</summary>

@@ -36,7 +36,7 @@ namespace VelteTra
             // login page's StaticResource lookups would fail.
             InitializeComponent();
 
-            await NavigateToMainPage();
+            await NavigateToLogInPage();
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace VelteTra
             }
         }
 
-        private async Task NavigateToMainPage()
+        private async Task NavigateToLogInPage()
         {
             // nameof keeps this route in step if LogInPage is renamed.
             await NavigationService.NavigateAsync($"{nameof(LogInPage)}");

@@ -23,12 +23,12 @@ namespace VelteTra.Views
         }
         public async void getBannerForMainPage()
         {
-            var getImagesFromDB = await _employeeService.GetMainPageBanner();
+            var bannerImages = await _employeeService.GetMainPageBanner();
             // A null or empty result leaves the carousel unset and starts no timer.
-            if (getImagesFromDB!=null && getImagesFromDB.Count > 0)
+            if (bannerImages!=null && bannerImages.Count > 0)
             {
                 List<ImageSource> images = new List<ImageSource>();
-                foreach (var imageData in getImagesFromDB)
+                foreach (var imageData in bannerImages)
                 {
                     // The factory builds a new stream on each call, so the image can be decoded
                     // again whenever it is requested.

@@ -24,7 +24,7 @@ namespace ZalleDor.ViewModels
         }
         #region Commands & Parameters
 
-        public DelegateCommand ResetPassword => new DelegateCommand(async () => await Login());
+        public DelegateCommand ResetPassword => new DelegateCommand(async () => await ChangePassword());
 
 
         #endregion
@@ -67,7 +67,7 @@ namespace ZalleDor.ViewModels
         protected override async Task Initialize(NavigationParameters parameters)
         {
         }
-        private async Task Login()
+        private async Task ChangePassword()
         {
 
             if (string.IsNullOrEmpty(oldPassword) || string.IsNullOrEmpty(password) || string.IsNullOrEmpty(passwordRenter))
