@@ -1,4 +1,5 @@
 using Xamarin.Forms;
+using ZalleDor.Components;
 
 namespace VelteTra.Controls
 {
@@ -46,7 +47,7 @@ namespace VelteTra.Controls
                         new RowDefinition { Height = GridLength.Auto },
                         new RowDefinition { Height = 1 }
                     },
-                    BackgroundColor = Color.FromHex("#E0E0E0")
+                    BackgroundColor = Color.FromHex(SystemColors.ListHeaderBackColor)
                 };
 
                 var countText = new Label();
@@ -63,7 +64,7 @@ namespace VelteTra.Controls
 
                 var lineGrid = new Grid
                 {
-                    BackgroundColor = Color.FromHex("#BDBDBD")
+                    BackgroundColor = Color.FromHex(SystemColors.ListHeaderSeparator)
                 };
 
                 grid.Children.Add(innerGrid, 0, 0);
@@ -84,7 +85,7 @@ namespace VelteTra.Controls
                 // Stripes by index. Even rows, starting with row 0, get #F5F5F5 and odd rows get
                 // #E0E0E0. Only ViewCells are coloured.
                 viewCell.View.BackgroundColor = index % 2 == 0
-                    ? Color.FromHex("#F5F5F5") : Color.FromHex("#E0E0E0");
+                    ? Color.FromHex(SystemColors.ListBackColor) : Color.FromHex(SystemColors.AlternateListBackColor);
             }
         }
     }

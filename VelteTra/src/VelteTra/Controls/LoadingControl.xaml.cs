@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ZalleDor.Components;
 
 namespace VelteTra.Controls
 {
@@ -11,10 +12,10 @@ namespace VelteTra.Controls
             InitializeComponent();
 
             // BB alpha is 187/255, about 73% opaque.
-            this.BackgroundColor = Color.FromHex("#BB000000");
+            this.BackgroundColor = Color.FromHex(SystemColors.LoadingBackground);
 
             // lblText exists only after InitializeComponent runs.
-            this.lblText.TextColor = Color.FromHex("#616161");
+            this.lblText.TextColor = Color.FromHex(SystemColors.LoadingText);
         }
     }
 }

@@ -112,8 +112,8 @@ namespace VelteTra.ViewModels
         }
         #endregion
 
-        public string AccentColor => "#21b25a";
-        public string ErrorColor => "#e53935";
+        public string AccentColor => SystemColors.Accent;
+        public string ErrorColor => SystemColors.Red;
 
         #region DayStartText
 
